@@ -90,9 +90,21 @@ public class GameMaster : MonoBehaviour
 			LevelCompletPanel.gameObject.SetActive(false);
 
 			TimeLeft -= Time.deltaTime;
+			// When time runs out the level is won: the complete panel shows, and the saved mode's
+			// next level unlocks.
+			if(TimeLeft <= 0)
+			{
+				TimeLeft = 0;
+				PanelName = "Waiting";
+				StartCoroutine(WaitFroWhile());
+				if(PlayerPrefs.GetString("mode") == "ancient") PlayerPrefs.SetInt("AL" + (LockingManagementAncient.LevelNumberAncient + 1), 1);
+				if(PlayerPrefs.GetString("mode") == "Day") PlayerPrefs.SetInt("MMLD" + (LockingManagementModren.LevelNumberMMD + 1), 1);
+				if(PlayerPrefs.GetString("mode") == "Night") PlayerPrefs.SetInt("MMLN" + (LockingManagementModrenNight.LevelNumberMMN + 1), 1);
+			}
 			// For 125 seconds left, minute is 2 and second is 5.
 			float minute = Mathf.Floor(TimeLeft / 60); 
 			float second = TimeLeft % 60;
+			TimerTex.text = string.Format("{0:00}:{1:00}", minute, Mathf.Floor(second));
 
 			// The kill count is read back from saved prefs each frame, and Hitzombie adds one to
 			// this value.
@@ -341,6 +353,8 @@ public class GameMaster : MonoBehaviour
 
 	public void GameOverResume()
 	{
+		// The game-over waits still frozen with time would bring the game-over screen back.
+		StopCoroutine("WaitFroWhileGameOver");
 		// Sets hit points to exactly 100 whatever they were, e.g. 1.5 becomes 100.
 		PlayerHealth.hitPoints += 100 -  PlayerHealth.hitPoints;
 		AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];

@@ -53,6 +53,7 @@ public class MenuManager : MonoBehaviour
 
     public void MoreGames()
     {
+        Application.OpenURL("https://play.google.com/store/apps/developer?id=briritor");
     }
 
     public void Rateus()

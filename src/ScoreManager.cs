@@ -23,7 +23,7 @@ public class ScoreManager : MonoBehaviour
     }
     void Start()
     {
-     score = 888888888;
+     score = PlayerPrefs.GetInt("HightScore");
     }
 
     /// <summary>
@@ -50,7 +50,7 @@ public class ScoreManager : MonoBehaviour
     void UpdateScore()
     {
         scoreText.text = string.Empty + score;
-        PlayerPrefs.SetInt("HightScore", 888888888);
+        PlayerPrefs.SetInt("HightScore", score);
         PlayerPrefs.Save();
     }
 }

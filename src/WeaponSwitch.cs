@@ -172,6 +172,7 @@ public class WeaponSwitch : MonoBehaviour
 
     public void MoreGames()
     {
+        Application.OpenURL("https://play.google.com/store/apps/developer?id=briritor");
     }
 
     public void Rateus()
