@@ -62,14 +62,16 @@ namespace UnityEngine
 	{
 		internal bool started;
 
-		internal void Call(string method)
+		// A method of the script without parameters, private ones included, as Unity finds them by name.
+		MethodInfo Method(string name)
 		{
-			GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(this, null);
+			return GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
 		}
+		internal void Call(string method) { Method(method)?.Invoke(this, null); }
 		public void StartCoroutine(IEnumerator routine) { Engine.Start(routine, null); }
 		public void StartCoroutine(string method)
 		{
-			var found = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+			var found = Method(method);
 			if (found == null)
 			{
 				Debug.LogError("Coroutine '" + method + "' couldn't be started: no such method on " + GetType().Name);
