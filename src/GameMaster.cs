@@ -134,8 +134,8 @@ public class GameMaster : MonoBehaviour
 
 			gameObject.GetComponent<AudioSource>().volume=0f ;
 
-			// Update runs every frame, so togle limits the ad and the muting to once; Resume sets
-			// it true again.
+			// Update runs every frame, so togle limits the ad and the muting to once; Resume and
+			// GameOverResume set it true again.
 			if(togle)
 			{
 				AdsManager.Instance.ShowUnityApplovin ();
@@ -194,8 +194,8 @@ public class GameMaster : MonoBehaviour
 		ScoreManager.Instance.AddScore(70);
 		textAnim.GetComponent<Animation>().Play();
 		textAnim.GetComponent<AudioSource>().Play();
-		// Saves one more than the count last read in Update.
-		PlayerPrefs.SetInt("ZombieKilled",ZombieKilled + 1);
+		// Adds one to the count last read in Update and saves it, so kills in one frame all count.
+		PlayerPrefs.SetInt("ZombieKilled",++ZombieKilled);
 	}
 
 
@@ -361,7 +361,7 @@ public class GameMaster : MonoBehaviour
 		
 		foreach (AudioSource audio in listerns)
 		{
-			audio.mute = true;
+			audio.mute = false;
 		}
 		Time.timeScale = 1;
 
@@ -370,6 +370,7 @@ public class GameMaster : MonoBehaviour
 		{
 			PanelName = "GamePlayPanel";
 		}
+		togle = true;
 	}
 
 	IEnumerator WaitFroWhile()

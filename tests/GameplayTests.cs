@@ -120,6 +120,7 @@ public class GameplayTests : GameTest
 		master.ShowRewardedAd();
 		Assert.Equal(100, master.PlayerHealth.hitPoints);
 		Assert.Equal(1, Time.timeScale);
+		Assert.False(master.GetComponent<AudioSource>().mute);
 		Wait(3);
 		Assert.True(master.GamePlayPanel.activeSelf);
 	}
