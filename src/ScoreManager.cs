@@ -5,7 +5,7 @@ public class ScoreManager : MonoBehaviour
 {
     public int score;
     public Text scoreText;
-    private static ScoreManager _Insatance;
+    private static ScoreManager _Instance;
     /// <summary>
     /// Found with FindObjectOfType on first access and then cached; returns null when no
     /// ScoreManager is in the scene.
@@ -14,11 +14,11 @@ public class ScoreManager : MonoBehaviour
     {
         get
         {
-            if (_Insatance == null)
+            if (_Instance == null)
             {
-                _Insatance = FindObjectOfType<ScoreManager>();
+                _Instance = FindObjectOfType<ScoreManager>();
             }
-            return _Insatance;
+            return _Instance;
         }
     }
     void Start()
