@@ -139,9 +139,9 @@ public class GameMaster : MonoBehaviour
 			if(togle)
 			{
 				AdsManager.Instance.ShowUnityApplovin ();
-				AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+				AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 				
-				foreach (AudioSource audio in listerns)
+				foreach (AudioSource audio in audioSources)
 				{
 					audio.mute = true;
 				}
@@ -164,9 +164,9 @@ public class GameMaster : MonoBehaviour
 			if(togle)
 			{
 				AdsManager.Instance.ShowUnityApplovin ();
-				AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+				AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 
-				foreach (AudioSource audio in listerns)
+				foreach (AudioSource audio in audioSources)
 				{
 					audio.mute = true;
 				}
@@ -209,9 +209,9 @@ public class GameMaster : MonoBehaviour
 
 	public void PausedHere()
 	{
-		AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 		
-		foreach (AudioSource audio in listerns)
+		foreach (AudioSource audio in audioSources)
 		{
 			audio.mute = true;
 		}	
@@ -224,9 +224,9 @@ public class GameMaster : MonoBehaviour
 	public void SettingClicked()
 	{
 		Time.timeScale =0;
-		AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 		
-		foreach (AudioSource audio in listerns)
+		foreach (AudioSource audio in audioSources)
 		{
 			audio.mute = true;
 		}
@@ -238,9 +238,9 @@ public class GameMaster : MonoBehaviour
 	public void SettingBackClicked()
 	{
 		Time.timeScale =1;
-		AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 		
-		foreach (AudioSource audio in listerns)
+		foreach (AudioSource audio in audioSources)
 		{
 			audio.mute = false;
 		}
@@ -248,9 +248,9 @@ public class GameMaster : MonoBehaviour
 
 	public void Resume()
 	{
-		AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 		
-		foreach (AudioSource audio in listerns)
+		foreach (AudioSource audio in audioSources)
 		{
 			audio.mute = false;
 		}
@@ -267,11 +267,11 @@ public class GameMaster : MonoBehaviour
 
 	public void Restart()
 	{
-		AudioListener[] listerns = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
+		AudioListener[] listeners = FindObjectsOfType<AudioListener>();
 		
-		foreach (AudioListener audio in listerns)
+		foreach (AudioListener listener in listeners)
 		{
-			audio.enabled= true;
+			listener.enabled= true;
 		}
 		// Time scale must be 1 before reloading, or the new scene starts frozen.
 		Time.timeScale = 1;
@@ -280,11 +280,11 @@ public class GameMaster : MonoBehaviour
 
 	public void MenuBack()
 	{
-		AudioListener[] listerns = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
+		AudioListener[] listeners = FindObjectsOfType<AudioListener>();
 		
-		foreach (AudioListener audio in listerns)
+		foreach (AudioListener listener in listeners)
 		{
-			audio.enabled= true;
+			listener.enabled= true;
 		}
 		Time.timeScale = 1;
 		AdsManager.Instance.ShowAppLovinInt ();
@@ -357,9 +357,9 @@ public class GameMaster : MonoBehaviour
 		StopCoroutine("WaitFroWhileGameOver");
 		// Sets hit points to exactly 100 whatever they were, e.g. 1.5 becomes 100.
 		PlayerHealth.hitPoints += 100 -  PlayerHealth.hitPoints;
-		AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 		
-		foreach (AudioSource audio in listerns)
+		foreach (AudioSource audio in audioSources)
 		{
 			audio.mute = false;
 		}
@@ -389,9 +389,9 @@ public class GameMaster : MonoBehaviour
 		
 		PanelName = "GameOverPanel";
 		yield return new WaitForSeconds(1f);
-		AudioSource[] listerns = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 		
-		foreach (AudioSource audio in listerns)
+		foreach (AudioSource audio in audioSources)
 		{
 			audio.mute = true;
 		}
