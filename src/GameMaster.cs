@@ -67,11 +67,10 @@ public class GameMaster : MonoBehaviour
 	void Update () 
 	{
 		health = PlayerHealth.hitPoints;
-		float temp = PlayerHealth.hitPoints;
 		// Hit points are taken as 0 to 100, e.g. 75 fills the bar to 0.75.
-		healthimage.fillAmount = temp/100;
+		healthimage.fillAmount = health/100;
 		// Shows whole points only, e.g. 74.6 shows "74".
-		HealthText.text = Mathf.Floor (temp).ToString ();
+		HealthText.text = Mathf.Floor (health).ToString ();
 
 
 		// Below 2.1 hit points the delayed switch to game over is started.
@@ -192,7 +191,7 @@ public class GameMaster : MonoBehaviour
 	public void Hitzombie()
 	{
 		ScoreManager.Instance.AddScore(70);
-		textAnim.GetComponent<Animation>().Play();
+		textAnim.Play();
 		textAnim.GetComponent<AudioSource>().Play();
 		// Adds one to the count last read in Update and saves it, so kills in one frame all count.
 		PlayerPrefs.SetInt("ZombieKilled",++ZombieKilled);
@@ -355,8 +354,7 @@ public class GameMaster : MonoBehaviour
 	{
 		// The game-over waits still frozen with time would bring the game-over screen back.
 		StopCoroutine("WaitFroWhileGameOver");
-		// Sets hit points to exactly 100 whatever they were, e.g. 1.5 becomes 100.
-		PlayerHealth.hitPoints += 100 -  PlayerHealth.hitPoints;
+		PlayerHealth.hitPoints = 100;
 		AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 		
 		foreach (AudioSource audio in audioSources)
