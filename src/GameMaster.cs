@@ -76,7 +76,7 @@ public class GameMaster : MonoBehaviour
 		// Below 2.1 hit points the delayed switch to game over is started.
 		if(health < 2.1f)
 		{
-			StartCoroutine("WaitFroWhileGameOver");
+			StartCoroutine("WaitForGameOver");
 		}
 
 		// PanelName picks the visible screen; a name not listed here leaves the panels unchanged.
@@ -95,7 +95,7 @@ public class GameMaster : MonoBehaviour
 			{
 				TimeLeft = 0;
 				PanelName = "Waiting";
-				StartCoroutine(WaitFroWhile());
+				StartCoroutine(WaitForLevelComplete());
 				if(PlayerPrefs.GetString("mode") == "ancient") PlayerPrefs.SetInt("AL" + (LockingManagementAncient.LevelNumberAncient + 1), 1);
 				if(PlayerPrefs.GetString("mode") == "Day") PlayerPrefs.SetInt("MMLD" + (LockingManagementModren.LevelNumberMMD + 1), 1);
 				if(PlayerPrefs.GetString("mode") == "Night") PlayerPrefs.SetInt("MMLN" + (LockingManagementModrenNight.LevelNumberMMN + 1), 1);
@@ -353,7 +353,7 @@ public class GameMaster : MonoBehaviour
 	public void GameOverResume()
 	{
 		// The game-over waits still frozen with time would bring the game-over screen back.
-		StopCoroutine("WaitFroWhileGameOver");
+		StopCoroutine("WaitForGameOver");
 		PlayerHealth.hitPoints = 100;
 		AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
 		
@@ -371,7 +371,7 @@ public class GameMaster : MonoBehaviour
 		togle = true;
 	}
 
-	IEnumerator WaitFroWhile()
+	IEnumerator WaitForLevelComplete()
 	
 	{
 		// WaitForSeconds uses scaled time, so this wait does not end while time scale is 0.
@@ -379,7 +379,7 @@ public class GameMaster : MonoBehaviour
 		
 		PanelName = "LevelCompletPanel";
 	}
-	IEnumerator WaitFroWhileGameOver()
+	IEnumerator WaitForGameOver()
 	
 	{
 		// The 1.3 second delay lets play run briefly before the game-over screen.
